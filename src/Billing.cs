@@ -27,6 +27,7 @@ public class Billing : MonoBehaviour
         OpenIABEventManager.restoreSucceededEvent += OnRestoreSucceeded;
         OpenIABEventManager.restoreFailedEvent += OnRestoreFailed;
         OpenIABEventManager.queryInventorySucceededEvent += ProductDataReceived;
+        OpenIABEventManager.queryInventoryFailedEvent += OnQueryInventoryFailed;
     }
 
     void OnDestroy()
@@ -41,6 +42,7 @@ public class Billing : MonoBehaviour
         OpenIABEventManager.restoreSucceededEvent -= OnRestoreSucceeded;
         OpenIABEventManager.restoreFailedEvent -= OnRestoreFailed;
         OpenIABEventManager.queryInventorySucceededEvent -= ProductDataReceived;
+        OpenIABEventManager.queryInventoryFailedEvent -= OnQueryInventoryFailed;
     }
 
     void Start()
