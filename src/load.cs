@@ -32,7 +32,7 @@ public class load : MonoBehaviour
     }
     void OnTriggerEnter2D(Collider2D col)
     {
-        if (col.tag == "Shop")
+        if (col.tag == "Shop" && !active)
         {
             GUI_Element.load -= 1;
             Destroy(gameObject);

@@ -108,8 +108,11 @@ public class LevelTests : Play
     public void Cargo_lost_and_no_fuel_pay_a_sixth_of_the_distance()
     {
         GUI_Element gui = Level(0);
-        Do("spawn 0", "drive 100", "drop", "drive 300");
+        Do("spawn 0", "drive 100", "drop");
+        Find<load>().gameObject.SendMessage("OnTriggerEnter2D", GameObject.FindGameObjectWithTag("Shop").GetComponent<Collider2D>());
+        Do("drive 300");
         Assert.Equal("Cargo lost", gui.Text_finish.text);
+        Assert.Equal("0", gui.text_load.text);
         Assert.Equal(gui.color_level_failed, gui.Text_finish.color);
         int money = Mathf.RoundToInt(Find<Car_Control>().transform.position.x) / 6;
         Assert.Equal(money, PlayerPrefs.GetInt("money"));
