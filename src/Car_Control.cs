@@ -63,7 +63,6 @@ public class Car_Control : MonoBehaviour
             {
                 for (int i = 0; i < Input.touchCount; i++)
                 {
-                    Touch touch = Input.touches[i];
                     Acc = Input.GetTouch(i).position;
 
                     if (Acc.x > Screen.width / 1.2 && Acc.y < Screen.height / 3.5f && input_move < 1)
