@@ -17,7 +17,7 @@ public class Car_Control : MonoBehaviour
     private int spring;
     public static float speed;
     private float input_move;
-    private Vector2 Acc;
+    private Vector2 touch_position;
     void Awake()
     {
         id_car = PlayerPrefs.GetInt("id_car");
@@ -63,15 +63,15 @@ public class Car_Control : MonoBehaviour
             {
                 for (int i = 0; i < Input.touchCount; i++)
                 {
-                    Acc = Input.GetTouch(i).position;
+                    touch_position = Input.GetTouch(i).position;
 
-                    if (Acc.x > Screen.width / 1.2 && Acc.y < Screen.height / 3.5f && input_move < 1)
+                    if (touch_position.x > Screen.width / 1.2 && touch_position.y < Screen.height / 3.5f && input_move < 1)
                     {
 
                         input_move = input_move + Time.deltaTime * 10f;
                     }
 
-                    if (Acc.x < Screen.width / 5 && Acc.y < Screen.height / 3.5f && input_move > -1)
+                    if (touch_position.x < Screen.width / 5 && touch_position.y < Screen.height / 3.5f && input_move > -1)
                     {
 
                         input_move = input_move - Time.deltaTime * 10f;
