@@ -14,7 +14,7 @@ public class Billing : MonoBehaviour
 
     public const string googleKey = "YOUR_GOOGLE_PLAY_PUBLIC_KEY";
     int money;
-    bool intrnetAn;
+    bool internetOn;
     void Awake()
     {
         OpenIABEventManager.billingSupportedEvent += OnBillingSupported;
@@ -69,11 +69,11 @@ public class Billing : MonoBehaviour
         yield return www;
         if (!string.IsNullOrEmpty(www.error))
         {
-            intrnetAn = false;
+            internetOn = false;
         }
         else
         {
-            intrnetAn = true;
+            internetOn = true;
         }
 
     }
