@@ -154,12 +154,9 @@ public class GUI_Element : MonoBehaviour {
         doings = 0;
         finish = false;
 
-        Vector3 a = finish_point.transform.position;
-        Vector3 b = starting_point.transform.position;
-
         // The track length is the straight-line distance from start to finish, rounded. It is the
         // denominator of the progress slider, so a zero length would divide by zero.
-        length_track = Mathf.RoundToInt(Vector3.Distance(b, a));
+        length_track = Mathf.RoundToInt(Vector3.Distance(starting_point.transform.position, finish_point.transform.position));
 
         // Levels 12–15 override the friction set above with a much lower grip, e.g. 0.3 at wheel
         // 5. This has to run after the general assignment.
@@ -251,7 +248,7 @@ public class GUI_Element : MonoBehaviour {
             car_player = GameObject.FindGameObjectWithTag("Player");
         }
 
-        Slider_dist.value =  1f * (dist * 1f / (length_track * 1f)); 
+        Slider_dist.value = dist * 1f / length_track;
 
         // Maps speed onto the needle: 0 gives -135°, and every speed unit turns it 6°. The sign is
         // flipped because Unity z-rotation runs counter-clockwise.
@@ -306,7 +303,7 @@ public class GUI_Element : MonoBehaviour {
         text_silver.text = "" + type_load[2];
         text_gold.text = "" + type_load[3];
 
-        fuel_bar.fillAmount =  1f * (fuel / fuel_max);
+        fuel_bar.fillAmount = fuel / fuel_max;
 
         if (car_player)
         {
