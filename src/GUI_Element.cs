@@ -256,7 +256,7 @@ public class GUI_Element : MonoBehaviour {
         arrow.transform.rotation = Quaternion.Euler(0, 0, -thisAngle);
 
         // level_load rises by at most one per step until it reaches load, so it holds the highest
-        // load seen. Once load falls below it, the check at 260 fails the run.
+        // load seen. Once load falls below it, the check below fails the run.
         if(load > level_load)
         {
             level_load += 1;
