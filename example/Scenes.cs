@@ -46,11 +46,11 @@ public static class Scenes
             Hide(select.image_completed_group);
             Hide(select.image_locked);
             Hide(select.Image_locked_level);
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < select.Button_level_group.Length; i++)
             {
                 select.Button_level_group[i].transform.position = new Vector3(i * 100, 0, 0);
             }
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < select.text_name_level.Length; i++)
             {
                 select.text_name_level[i].transform.parent = select.panel_level_selected.transform;
                 select.Image_locked_level[i].transform.parent = select.panel_level_selected.transform;
@@ -77,7 +77,7 @@ public static class Scenes
             text.transform.parent = gui.finish_box;
         }
         gui.map = new GameObject[4];
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < gui.map.Length; i++)
         {
             gui.map[i] = new GameObject("map" + i);
             gui.map[i].SetActive(false);
@@ -107,7 +107,7 @@ public static class Scenes
         spawner.load = new GameObject[4];
         string[] kinds = { "wood", "metal", "silver", "gold" };
         Button[] spawns = { gui.button_spawn_box_wood, gui.button_spawn_box_metal, gui.button_spawn_silver, gui.button_spawn_gold };
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < spawner.load.Length; i++)
         {
             buttons["spawn " + i] = spawns[i];
             // A prefab: not in the scene until copied.
